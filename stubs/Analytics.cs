@@ -1,0 +1,18 @@
+// Stand-in for Unity Analytics (UnityEngine.Analytics.Analytics): records each custom event and
+// prints it. No network.
+using System.Collections.Generic;
+
+namespace UnityEngine.Analytics
+{
+    public static class Analytics
+    {
+        /// <summary>Stand-in only: the event names sent so far.</summary>
+        public static readonly List<string> events = new List<string>();
+
+        public static void CustomEvent(string customEventName)
+        {
+            events.Add(customEventName);
+            Host.Print("analytics event: " + customEventName);
+        }
+    }
+}
