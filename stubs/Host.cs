@@ -71,20 +71,24 @@ namespace UnityEngine
         /// <summary>A finger drag in screen pixels: Began, five Moved frames, then Ended.</summary>
         public static void Drag(float x1, float y1, float x2, float y2)
         {
-            Touches(TouchPhase.Began, x1, y1);
+            Touch(TouchPhase.Began, x1, y1);
             for (int i = 1; i <= 5; i++)
             {
-                Touches(TouchPhase.Moved, x1 + (x2 - x1) * i / 5, y1 + (y2 - y1) * i / 5);
+                Touch(TouchPhase.Moved, x1 + (x2 - x1) * i / 5, y1 + (y2 - y1) * i / 5);
             }
-            Touches(TouchPhase.Ended, x2, y2);
-            Input.s_touches = new Touch[0];
+            Touch(TouchPhase.Ended, x2, y2);
         }
 
-        static void Touches(TouchPhase phase, float x, float y)
+        /// <summary>One frame with one finger at a screen point.</summary>
+        public static void Touch(TouchPhase phase, float x, float y)
         {
-            Input.s_touches = new[] { new Touch { position = new Vector2(x, y), phase = phase } };
+            Input.s_touches = new[] { new UnityEngine.Touch { position = new Vector2(x, y), phase = phase } };
             Frames(1);
+            Input.s_touches = new UnityEngine.Touch[0];
         }
+
+        /// <summary>Every object in play, inactive ones too, parents before children.</summary>
+        public static List<GameObject> All() { return Engine.LiveObjects(); }
 
         public static string PathOf(GameObject go)
         {
@@ -158,27 +162,35 @@ namespace UnityEngine
             Vector2 b = ball.transform.position;
             Vector2 center = other.transform.position;
             Vector3 scale = other.transform.LossyScale;
-            // the side the ball comes from: against its motion, or where it is when at rest
-            Vector2 from = rb.velocity.sqrMagnitude > 1e-4f ? -rb.velocity.normalized : (b - center).normalized;
-            if (from.sqrMagnitude == 0)
-            {
-                from = new Vector2(0, 1);
-            }
             Vector2 point, normal;
             if (oc is BoxCollider2D)
             {
+                // within the box's width the ball lands on top, or meets the bottom rising from below;
+                // elsewhere it meets the nearer side
                 Vector2 half = ((BoxCollider2D)oc).size / 2;
                 half = new Vector2(Math.Abs(half.x * scale.x), Math.Abs(half.y * scale.y));
-                normal = Math.Abs(from.y) >= Math.Abs(from.x) ? new Vector2(0, Math.Sign(from.y)) : new Vector2(Math.Sign(from.x), 0);
-                point = new Vector2(Math.Clamp(b.x, center.x - half.x, center.x + half.x), Math.Clamp(b.y, center.y - half.y, center.y + half.y));
-                point = normal.x == 0 ? new Vector2(point.x, center.y + normal.y * half.y) : new Vector2(center.x + normal.x * half.x, point.y);
+                if (Math.Abs(b.x - center.x) <= half.x)
+                {
+                    normal = new Vector2(0, b.y < center.y && rb.velocity.y > 0 ? -1 : 1);
+                    point = new Vector2(b.x, center.y + normal.y * half.y);
+                }
+                else
+                {
+                    normal = new Vector2(Math.Sign(b.x - center.x), 0);
+                    point = new Vector2(center.x + normal.x * half.x, Math.Clamp(b.y, center.y - half.y, center.y + half.y));
+                }
             }
             else
             {
-                normal = from;
+                normal = (b - center).normalized;
+                if (normal.sqrMagnitude == 0)
+                {
+                    normal = new Vector2(0, 1);
+                }
                 point = center + normal * ((CircleCollider2D)oc).radius * Math.Abs(scale.x);
             }
-            ball.transform.position = point + normal * (bc == null ? 0 : bc.radius * Math.Abs(ball.transform.LossyScale.x));
+            float radius = bc == null ? 0 : bc.radius * Math.Abs(ball.transform.LossyScale.x);
+            ball.transform.position = point + normal * radius;
             if (oc.isTrigger || (bc != null && bc.isTrigger))
             {
                 other.SendMessage("OnTriggerEnter2D", (object)bc);
@@ -190,7 +202,7 @@ namespace UnityEngine
             }
             Rigidbody2D orb = other.GetComponent<Rigidbody2D>();
             Vector2 relative = rb.velocity - (orb == null ? new Vector2() : orb.velocity);
-            Collision2D c = new Collision2D { gameObject = other, relativeVelocity = relative, contacts = new[] { new ContactPoint2D { normal = normal, point = point } } };
+            Collision2D c = new Collision2D { m_distance = radius, gameObject = other, relativeVelocity = relative, contacts = new[] { new ContactPoint2D { normal = normal, point = point } } };
             Collision2D m = new Collision2D { gameObject = ball, relativeVelocity = -relative, contacts = new[] { new ContactPoint2D { normal = -normal, point = point } } };
             c.m_mirror = m;
             m.m_mirror = c;
@@ -223,6 +235,7 @@ namespace UnityEngine
                     if (c is Image && ((Image)c).enabled && go.GetComponent<Selectable>() == null) sb.AppendFormat(" image a={0:0.00}", ((Image)c).color.a);
                     if (c is SpriteRenderer && ((SpriteRenderer)c).sprite != null) sb.Append(" sprite " + ((SpriteRenderer)c).sprite.name);
                     if (c is Rigidbody2D) sb.Append(" at " + (Vector2)go.transform.position + " velocity " + ((Rigidbody2D)c).velocity);
+                    if (c is AudioSource && ((AudioSource)c).isPlaying) sb.AppendFormat(" playing {0} at volume {1:0.00}", ((AudioSource)c).clip.name, ((AudioSource)c).volume);
                     if (c is Camera) sb.Append(" camera at " + (Vector2)go.transform.position);
                 }
                 sb.Append('\n');

@@ -96,7 +96,8 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>A held contact takes away the velocity into its surface, until the body moves away.</summary>
+        /// <summary>A held contact takes away the velocity into its surface, until the body moves away
+        /// from it or is moved off it.</summary>
         internal void Step(float dt)
         {
             velocity = velocity + (Physics2D.gravity * gravityScale + m_force / mass) * dt;
@@ -106,7 +107,8 @@ namespace UnityEngine
             {
                 Vector2 n = c.contacts[0].normal;
                 float into = velocity.x * n.x + velocity.y * n.y;
-                if (into > 1e-4f)
+                Vector2 rel = (Vector2)transform.position - c.contacts[0].point;
+                if (into > 1e-4f || rel.x * n.x + rel.y * n.y > c.m_distance + 0.05f)
                 {
                     m_contacts.Remove(c);
                     gameObject.SendMessage("OnCollisionExit2D", c);
@@ -150,6 +152,8 @@ namespace UnityEngine
         public Vector2 relativeVelocity { get; internal set; }
         /// <summary>The same contact as the other body receives it.</summary>
         internal Collision2D m_mirror;
+        /// <summary>How far the body's centre stood from the surface when it touched.</summary>
+        internal float m_distance;
     }
 
     public sealed class Camera : Behaviour
