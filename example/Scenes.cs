@@ -99,12 +99,9 @@ public static class Scenes
         World(select, "World2", "Level_2");
         select.gameObject.AddComponent<PanelSelectLevel>();
 
-        Transform settings = Node(canvas, "PanelSettings").transform;
-        Transform panel = Node(settings, "Panel").transform;
-        Button(panel, "ButtonBack");
-        Node(panel, "ButtonSound").AddComponent<Toggle>();
-        Node(panel, "ButtonMusic").AddComponent<Toggle>();
-        Image(settings, "Fade");
+        Transform settings = Panel(canvas, "PanelSettings", 0, "ButtonBack");
+        Node(settings.Find("Panel"), "ButtonSound").AddComponent<Toggle>();
+        Node(settings.Find("Panel"), "ButtonMusic").AddComponent<Toggle>();
         settings.gameObject.AddComponent<PanelSettings>();
 
         Image(canvas, "FadeImage").gameObject.AddComponent<FadeImage>();
@@ -133,10 +130,7 @@ public static class Scenes
         Transform level = LevelRoot(4, -14);
         Transform map = Map(40, 20);
         Transform canvas = level.Find("Canvas");
-        Transform tutorial = Node(canvas, "PanelTutorial").transform;
-        Button(Node(tutorial, "Panel").transform, "ButtonBack");
-        Image(tutorial, "Fade");
-        tutorial.gameObject.AddComponent<PanelTutorial>();
+        Panel(canvas, "PanelTutorial", 0, "ButtonBack").gameObject.AddComponent<PanelTutorial>();
         Node(level, "finger_touch").AddComponent<Animator>();
         level.gameObject.AddComponent<TutorialManager>();
 
@@ -152,12 +146,7 @@ public static class Scenes
         Transform level = LevelRoot(4, -34);
         Transform map = Map(60, 40);
         Transform canvas = level.Find("Canvas");
-        Transform offer = Node(canvas, "PanelCheckPointVideo").transform;
-        Transform panel = Node(offer, "Panel").transform;
-        Button(panel, "ButtonBack");
-        Button(panel, "ButtonMove");
-        Image(offer, "Fade");
-        offer.gameObject.AddComponent<PanelCheckPointVideo>();
+        Panel(canvas, "PanelCheckPointVideo", 0, "ButtonBack", "ButtonMove").gameObject.AddComponent<PanelCheckPointVideo>();
 
         Solid(map, "Ground", 30, -37, 60, 2);
         Solid(map, "Spikes", 48, -35.5f, 2, 1).gameObject.AddComponent<DamageObject>();
@@ -243,44 +232,23 @@ public static class Scenes
         GameObject level = Node(null, "Level");
         Transform canvas = Node(level.transform, "Canvas").transform;
 
-        Transform complete = Node(canvas, "PanelLevelComplete").transform;
-        Transform panel = Node(complete, "Panel", 0, 2000).transform;
-        foreach (string name in new[] { "ButtonBack", "ButtonReplay", "ButtonNext" })
-        {
-            Button(panel, name);
-        }
+        // these three panels wait off screen at their scene position
+        Transform complete = Panel(canvas, "PanelLevelComplete", 2000, "ButtonBack", "ButtonReplay", "ButtonNext");
         foreach (string name in new[] { "Star1", "Star2", "Star3" })
         {
-            Image(panel, name);
+            Image(complete.Find("Panel"), name);
         }
-        Image(complete, "Fade");
         complete.gameObject.AddComponent<PanelLevelComplete>();
         complete.gameObject.AddComponent<PanelStar>();
 
-        Transform collect = Node(canvas, "PanelCollectStar").transform;
-        panel = Node(collect, "Panel").transform;
-        Node(panel, "TextStarNeed").AddComponent<Text>();
-        Button(panel, "ButtonBack");
-        Image(collect, "Fade");
+        Transform collect = Panel(canvas, "PanelCollectStar", 0, "ButtonBack");
+        Node(collect.Find("Panel"), "TextStarNeed").AddComponent<Text>();
         collect.gameObject.AddComponent<PanelCollectStar>();
 
-        Transform over = Node(canvas, "PanelGameOver").transform;
-        panel = Node(over, "Panel", 0, 2000).transform;
-        foreach (string name in new[] { "ButtonBack", "ButtonReplay", "ButtonMove" })
-        {
-            Button(panel, name);
-        }
-        Image(over, "Fade");
-        over.gameObject.AddComponent<PanelGameOver>();
+        Panel(canvas, "PanelGameOver", 2000, "ButtonBack", "ButtonReplay", "ButtonMove").gameObject.AddComponent<PanelGameOver>();
 
-        Transform pause = Node(canvas, "PanelPause").transform;
-        panel = Node(pause, "Panel", 0, 2000).transform;
-        foreach (string name in new[] { "ButtonBack", "ButtonReplay", "ButtonPlay" })
-        {
-            Button(panel, name);
-        }
-        Node(panel, "TextLevel").AddComponent<Text>();
-        Image(pause, "Fade");
+        Transform pause = Panel(canvas, "PanelPause", 2000, "ButtonBack", "ButtonReplay", "ButtonPlay");
+        Node(pause.Find("Panel"), "TextLevel").AddComponent<Text>();
         pause.gameObject.AddComponent<PanelPause>();
 
         Image(canvas, "FadeImage").gameObject.AddComponent<FadeImage>();
@@ -296,6 +264,19 @@ public static class Scenes
         camera.AddComponent<Camera>();
         rig.AddComponent<AutoFollowCamScript>();
         return level.transform;
+    }
+
+    /// <summary>A panel: its "Panel" of buttons at a height, and its "Fade" image.</summary>
+    static Transform Panel(Transform canvas, string name, float y, params string[] buttons)
+    {
+        Transform root = Node(canvas, name).transform;
+        Transform panel = Node(root, "Panel", 0, y).transform;
+        foreach (string button in buttons)
+        {
+            Button(panel, button);
+        }
+        Image(root, "Fade");
+        return root;
     }
 
     /// <summary>The map's top-left corner is at the origin; it runs right and down.</summary>

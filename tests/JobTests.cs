@@ -139,9 +139,7 @@ public class JobTests : Play
         Assert.Equal(Color.red, dot.color);
         Wait(0.2f);
         Assert.Equal(Color.white, dot.color);
-        Host.Drag(540, 960, 540, 700);
-        Host.Frames(1);
-        Assert.True(Body.velocity.y > 40);
+        FlingUp();
     }
 
     [Fact]
@@ -331,9 +329,7 @@ public class JobTests : Play
         Assert.Equal(1f, Ball.transform.Find("Image").localScale.x);
         Assert.Equal(9f, Body.gravityScale);
         Hit("Ground");
-        Host.Drag(540, 960, 540, 700);
-        Host.Frames(1);
-        Assert.True(Body.velocity.y > 40);
+        FlingUp();
     }
 
     [Fact]

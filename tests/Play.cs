@@ -58,6 +58,14 @@ public abstract class Play : IDisposable
     protected static GameObject Ball { get { return Host.Find("PlayerBall_v3(Clone)"); } }
     protected static Rigidbody2D Body { get { return Ball.GetComponent<Rigidbody2D>(); } }
 
+    /// <summary>A drag straight down flings the ball up, if it may be flung.</summary>
+    protected static void FlingUp()
+    {
+        Host.Drag(540, 960, 540, 700);
+        Host.Frames(1);
+        Assert.True(Body.velocity.y > 40);
+    }
+
     /// <summary>Finishes the level through its portal and waits for the panel and its stars.</summary>
     protected static void Finish()
     {
