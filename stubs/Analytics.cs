@@ -6,8 +6,8 @@ namespace UnityEngine.Analytics
 {
     public static class Analytics
     {
-        /// <summary>Stand-in only: the event names sent so far.</summary>
-        public static readonly List<string> events = new List<string>();
+        // the event names sent so far
+        internal static readonly List<string> events = new List<string>();
 
         public static void CustomEvent(string customEventName)
         {

@@ -13,9 +13,9 @@ namespace GooglePlayGames
         public static PlayGamesPlatform Instance { get; private set; } = new PlayGamesPlatform();
 
         bool m_signed_in;
-        /// <summary>Stand-in only: what was reported, by achievement and by leaderboard.</summary>
-        public readonly Dictionary<string, double> achievements = new Dictionary<string, double>();
-        public readonly Dictionary<string, long> scores = new Dictionary<string, long>();
+        // what was reported, by achievement and by leaderboard
+        readonly Dictionary<string, double> achievements = new Dictionary<string, double>();
+        readonly Dictionary<string, long> scores = new Dictionary<string, long>();
 
         public static void Activate() { Social.Active = Instance; }
 

@@ -90,7 +90,7 @@ namespace UnityEngine
         /// <summary>Every object in play, inactive ones too, parents before children.</summary>
         public static List<GameObject> All() { return Engine.LiveObjects(); }
 
-        public static string PathOf(GameObject go)
+        static string PathOf(GameObject go)
         {
             Transform parent = go.transform.parent;
             return parent == null ? go.name : PathOf(parent.gameObject) + "/" + go.name;

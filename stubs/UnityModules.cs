@@ -281,8 +281,6 @@ namespace UnityEngine
             Host.Print("music started: " + (clip == null ? "none" : clip.name) + (loop ? " (loop)" : ""));
         }
 
-        public void Stop() { m_playing = false; }
-
         public void PlayOneShot(AudioClip clip, float volumeScale)
         {
             Host.Print(string.Format("sound: {0} at volume {1:0.##}", clip.name, volume * volumeScale));

@@ -174,8 +174,8 @@ namespace UnityEngine
 
         public GameObject gameObject { get { return m_go; } }
         public Transform transform { get { return m_go.transform; } }
-        public string tag { get { return m_go.tag; } set { m_go.tag = value; } }
-        public override string name { get { return m_go.name; } set { m_go.name = value; } }
+        public string tag { get { return m_go.tag; } }
+        public override string name { get { return m_go.name; } }
 
         public T GetComponent<T>() { return m_go.GetComponent<T>(); }
 

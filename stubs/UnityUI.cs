@@ -15,7 +15,6 @@ namespace UnityEngine.Events
         readonly List<UnityAction> m_calls = new List<UnityAction>();
 
         public void AddListener(UnityAction call) { m_calls.Add(call); }
-        public void RemoveListener(UnityAction call) { m_calls.Remove(call); }
 
         public void Invoke()
         {
@@ -31,7 +30,6 @@ namespace UnityEngine.Events
         readonly List<UnityAction<T0>> m_calls = new List<UnityAction<T0>>();
 
         public void AddListener(UnityAction<T0> call) { m_calls.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { m_calls.Remove(call); }
 
         public void Invoke(T0 arg0)
         {
@@ -101,7 +99,6 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name { get; internal set; }
-        public int buildIndex { get; internal set; }
     }
 
     public static class SceneManager
@@ -136,7 +133,7 @@ namespace UnityEngine.SceneManagement
                     Object.Destroy(root);
                 }
             }
-            s_active = new Scene { name = s_scenes[index].Key, buildIndex = index };
+            s_active = new Scene { name = s_scenes[index].Key };
             Host.Print("scene loaded: " + s_active.name);
             List<GameObject> before = new List<GameObject>(Engine.Roots);
             Engine.Hold++;

@@ -368,7 +368,7 @@ public class JobTests : Play
         Assert.Equal("toggle_on", Get<SpriteRenderer>("Toggle").sprite.name);
         Wait(1);
         Assert.Equal(-1f, Find("Gate/gate").transform.localPosition.x, 2);
-        Assert.NotEqual(0f, Find("Gate/gear").transform.rotation.zAngle, 1);
+        Assert.True(Find("Gate/gear").transform.right.x < 0.9f);
 
         Hit("Toggle");
         Assert.True(Printed("sound: toggle at volume 0.5"));
@@ -460,10 +460,10 @@ public class JobTests : Play
 
         Wait(20.1f - Time.time);
         Assert.Equal("twink", Get<Animator>("Twinkle").lastTrigger);
-        float angle = Find("Portal/Swirl").transform.rotation.zAngle;
+        Vector3 swirl = Find("Portal/Swirl").transform.right;
         float offset = Get<SpriteRenderer>("Water").material.mainTextureOffset.x;
         Host.Frames(1);
-        Assert.NotEqual(angle, Find("Portal/Swirl").transform.rotation.zAngle, 2);
+        Assert.True((Find("Portal/Swirl").transform.right - swirl).magnitude > 0.01f);
         Assert.NotEqual(offset, Get<SpriteRenderer>("Water").material.mainTextureOffset.x, 3);
         Assert.NotNull(Find("Clouds/Clouds(Clone)"));
         Assert.True(Find("Clouds").transform.localPosition.x < 0);
