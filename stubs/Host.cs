@@ -193,7 +193,7 @@ namespace UnityEngine
             ball.transform.position = point + normal * radius;
             if (oc.isTrigger || (bc != null && bc.isTrigger))
             {
-                other.SendMessage("OnTriggerEnter2D", (object)bc);
+                other.SendMessage("OnTriggerEnter2D", bc);
                 if (ball.activeInHierarchy)
                 {
                     ball.SendMessage("OnTriggerEnter2D", oc);
