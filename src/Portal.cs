@@ -46,6 +46,7 @@ public class Portal : MonoBehaviour
         }
 
         m_is_end_level = false;
+        StopAllCoroutines();
         m_pl_image_scale.ResetScale();
         m_player.gravityScale = m_gravity_scale_player;
         m_player = null;

@@ -328,6 +328,9 @@ public class JobTests : Play
         Tap("PanelPause/Panel/ButtonReplay");
         Assert.Equal(1f, Ball.transform.Find("Image").localScale.x);
         Assert.Equal(9f, Body.gravityScale);
+        Wait(1.5f);
+        Assert.Null(Find("PanelLevelComplete/Panel"));
+        Assert.False(PlayerPrefs.HasKey("Progress"));
         Hit("Ground");
         FlingUp();
     }
