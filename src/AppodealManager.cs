@@ -18,7 +18,7 @@ public class AppodealManager : Singleton<AppodealManager>,IInterstitialAdListene
     bool m_is_ban_video = false;
 
     /// <summary>
-    /// Set when a rewarded video is shown; Update then broadcasts "RVF" after m_left_cooldown_rvf
+    /// Set when a rewarded video is finished; Update then broadcasts "RVF" after m_left_cooldown_rvf
     /// runs out.
     /// </summary>
     bool m_is_rvf = false;
@@ -62,8 +62,7 @@ public class AppodealManager : Singleton<AppodealManager>,IInterstitialAdListene
             if (m_left_cooldown_rvf < 0)
             {
                 m_is_rvf = false;
-                // Carries whatever amount and name onRewardedVideoFinished stored last; if it has
-                // not been called yet, these hold values from an earlier video or the defaults.
+                // Carries the amount and name that onRewardedVideoFinished stored for this video.
                 Messenger<int, string, TypeRewarded>.Broadcast("RVF", m_amount_rv, m_name_rv, m_type_rewarded);
                 return;
             }
@@ -204,9 +203,6 @@ public class AppodealManager : Singleton<AppodealManager>,IInterstitialAdListene
     // Called when was shown
     public void onRewardedVideoShown()
     {
-        // The reward broadcast waits half a second after the shown callback.
-        m_is_rvf = true;
-        m_left_cooldown_rvf = 0.5f;
     }
 
     // Called when user close rewarded video
@@ -220,6 +216,9 @@ public class AppodealManager : Singleton<AppodealManager>,IInterstitialAdListene
     {
         m_amount_rv = amount;
         m_name_rv = name;
+        // The reward broadcast waits half a second after the finished callback.
+        m_is_rvf = true;
+        m_left_cooldown_rvf = 0.5f;
     }
 
     /// <summary>

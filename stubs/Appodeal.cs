@@ -1,6 +1,7 @@
 // Stand-in for the Appodeal ads plug-in (AppodealAds.Unity.Api.Appodeal and the listener
 // interfaces), the ad service: initialize loads the ad types asked for, and show on a loaded ad
-// calls the listener in the order a real network does. No network; a test may turn loading off.
+// calls the listener in the order a real network does. No network; a test may turn loading off
+// or close a rewarded video early.
 using UnityEngine;
 using AppodealAds.Unity.Common;
 
@@ -30,6 +31,9 @@ namespace AppodealAds.Unity.Api
         /// <summary>Stand-in only: while false, no ad loads (no fill).</summary>
         public static bool loadingEnabled = true;
 
+        /// <summary>Stand-in only: while false, the viewer closes a rewarded video before its end.</summary>
+        public static bool watchToEnd = true;
+
         static int s_types;
         static IInterstitialAdListener s_interstitial;
         static IRewardedVideoAdListener s_rewarded;
@@ -37,6 +41,7 @@ namespace AppodealAds.Unity.Api
         internal static void Reset()
         {
             loadingEnabled = true;
+            watchToEnd = true;
             s_types = 0;
             s_interstitial = null;
             s_rewarded = null;
@@ -71,8 +76,11 @@ namespace AppodealAds.Unity.Api
                 if (s_rewarded != null)
                 {
                     s_rewarded.onRewardedVideoShown();
-                    s_rewarded.onRewardedVideoFinished(1, "reward");
-                    s_rewarded.onRewardedVideoClosed(true);
+                    if (watchToEnd)
+                    {
+                        s_rewarded.onRewardedVideoFinished(1, "reward");
+                    }
+                    s_rewarded.onRewardedVideoClosed(watchToEnd);
                 }
             }
             return true;

@@ -248,11 +248,17 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job11_a_rewarded_video_on_game_over_saves_progress_and_loads_the_next_level()
+    public void Job11_a_rewarded_video_watched_to_its_end_on_game_over_saves_progress_and_loads_the_next_level()
     {
         Host.Load("Level_1");
         Hit("Spikes");
         Wait(1.3f);
+        Appodeal.watchToEnd = false;
+        Tap("PanelGameOver/Panel/ButtonMove");
+        Wait(1.7f);
+        Assert.False(PlayerPrefs.HasKey("Progress"));
+
+        Appodeal.watchToEnd = true;
         Tap("PanelGameOver/Panel/ButtonMove");
         Assert.True(Printed("ad shown: rewarded video"));
         Wait(1.7f);
