@@ -98,6 +98,7 @@ public class StarManager : MonoBehaviour {
 		// run resumes from the checkpoint total.
 		foreach (StarScript star in m_check_point_star_list){
 			m_take_star ++;
+			m_take_star_list.Add(star);
 			star.gameObject.SetActive(false);
 		}
 	}

@@ -88,12 +88,14 @@ public class RuleTests : Play
     }
 
     [Fact]
-    public void A_new_checkpoint_replaces_the_star_snapshot()
+    public void A_new_checkpoint_replaces_the_star_snapshot_keeping_the_stars_of_the_one_before()
     {
         Host.Load("Level_2");
         CheckPoint checkpoint = Get<CheckPoint>("CheckPoint");
         Hit("Star1");
         checkpoint.Take();
+        Tap("ButtonPause");
+        Tap("PanelPause/Panel/ButtonReplay");
         Hit("Star2");
         checkpoint.Take();
         Tap("ButtonPause");
