@@ -68,12 +68,12 @@ public class StarManager : MonoBehaviour {
 	void FinishLevel () {
 
 		// The best count is saved only when this run beats it and the stored best is below 3. The
-		// "Star" total rises by one per improvement, not by the gain. For example, best 1 and take
-		// 3 adds 1.
+		// "Star" total rises by the gain over the old best. For example, best 1 and take 3 adds 2.
 		if (m_level_star < m_take_star && m_level_star < 3) {
+			m_common_star += m_take_star - m_level_star;
 			m_level_star = m_take_star;
             PlayerPrefs.SetInt(m_key_playerpref, m_level_star);
-            PlayerPrefs.SetInt("Star", m_common_star += 1);
+            PlayerPrefs.SetInt("Star", m_common_star);
 
             PlayerPrefs.Save();
 		}

@@ -164,7 +164,7 @@ public class JobTests : Play
         Assert.True(Get<Image>("PanelLevelComplete/Panel/Star2").enabled);
         Assert.False(Get<Image>("PanelLevelComplete/Panel/Star3").enabled);
         Assert.Equal(2, PlayerPrefs.GetInt("StarLevel1"));
-        Assert.Equal(1, PlayerPrefs.GetInt("Star"));
+        Assert.Equal(2, PlayerPrefs.GetInt("Star"));
     }
 
     [Fact]

@@ -66,14 +66,14 @@ public class RuleTests : Play
     }
 
     [Fact]
-    public void A_worse_run_keeps_the_best_and_a_better_one_adds_one_to_the_total()
+    public void A_run_no_better_keeps_the_best_and_a_better_one_adds_its_gain_to_the_total()
     {
-        PlayerPrefs.SetInt("StarLevel1", 2);
+        PlayerPrefs.SetInt("StarLevel1", 1);
         PlayerPrefs.SetInt("Star", 5);
         Host.Load("Level_1");
         Hit("Star1");
         Finish();
-        Assert.Equal(2, PlayerPrefs.GetInt("StarLevel1"));
+        Assert.Equal(1, PlayerPrefs.GetInt("StarLevel1"));
         Assert.Equal(5, PlayerPrefs.GetInt("Star"));
         Assert.True(Printed("sound: star_1 at volume 1"));
         Assert.False(Printed("sound: star_2 at volume 1"));
@@ -84,7 +84,7 @@ public class RuleTests : Play
         Hit("Star3");
         Finish();
         Assert.Equal(3, PlayerPrefs.GetInt("StarLevel1"));
-        Assert.Equal(6, PlayerPrefs.GetInt("Star"));
+        Assert.Equal(7, PlayerPrefs.GetInt("Star"));
     }
 
     [Fact]
