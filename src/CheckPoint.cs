@@ -48,6 +48,7 @@ public class CheckPoint : MonoBehaviour
     public void Take()
     {
         m_state = State.CHEKPOINT_TAKE;
+        m_is_chekpoint_take = true;
         UpdateSprite(m_state);
         // generate event check point
         Messenger<CheckPoint>.Broadcast("CheckPoint", this);
@@ -133,6 +134,7 @@ public class CheckPoint : MonoBehaviour
         if(ch!=this)
         {
             m_state = State.VIDEO_NOT_AVAILABLE;
+            m_is_chekpoint_take = false;
             UpdateSprite(m_state);
         }
     }
