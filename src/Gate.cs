@@ -14,7 +14,7 @@ public class Gate : MonoBehaviour
     Transform m_gear;
     Transform m_gate;
 
-    bool m_is_loсk = true;
+    bool m_is_lock = true;
 
     /// <summary>
     /// Setting this always restarts the animation, even when the value does not change.
@@ -22,11 +22,11 @@ public class Gate : MonoBehaviour
     public bool Lock {
         get
         {
-            return m_is_loсk;
+            return m_is_lock;
         }
         set
         {
-            m_is_loсk = value;
+            m_is_lock = value;
             GateUpdate();
         }
     }
@@ -36,13 +36,13 @@ public class Gate : MonoBehaviour
     /// </summary>
     public void ImmediatelyLock()
     {
-        m_is_loсk = true;
+        m_is_lock = true;
         m_gate.localPosition = m_lock_position;
         StopAllCoroutines();
     }
     public void ImmediatelyUnLock()
     {
-        m_is_loсk = false;
+        m_is_lock = false;
         m_gate.localPosition = m_unlock_position;
         StopAllCoroutines();
     }
