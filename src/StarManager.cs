@@ -17,7 +17,7 @@ public class StarManager : MonoBehaviour {
 	public int CurrNumberLevel { get; set; }
 	string m_key_playerpref;
 
-	PanelStar m_panel_start;
+	PanelStar m_panel_star;
 
 	List<StarScript> m_take_star_list = new List<StarScript>();
 	List<StarScript> m_check_point_star_list = new List<StarScript>();
@@ -33,7 +33,7 @@ public class StarManager : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () { 
-		m_panel_start = transform.Find("Canvas/PanelLevelComplete").GetComponent<PanelStar>();
+		m_panel_star = transform.Find("Canvas/PanelLevelComplete").GetComponent<PanelStar>();
 		
 		if (PlayerPrefs.HasKey(m_key_playerpref))
 		{
@@ -80,14 +80,14 @@ public class StarManager : MonoBehaviour {
 
 
 		// The panel shows this run's count, even when it is not a new best.
-		m_panel_start.Show(m_take_star, 0.5f);
+		m_panel_star.Show(m_take_star, 0.5f);
 	}
 	
 	
 	void Restart () {		
 		m_take_star = 0;
 
-		m_panel_start.Hide(1);
+		m_panel_star.Hide(1);
 		
 		foreach(StarScript star in m_take_star_list){
 			star.gameObject.SetActive(true);
