@@ -69,7 +69,7 @@ public class StarManager : MonoBehaviour {
 
 		// The best count is saved only when this run beats it and the stored best is below 3. The
 		// "Star" total rises by the gain over the old best. For example, best 1 and take 3 adds 2.
-		if (m_level_star < m_take_star && m_level_star < 3) {
+		if (m_level_star < m_take_star && m_level_star < MAX_STAR) {
 			m_common_star += m_take_star - m_level_star;
 			m_level_star = m_take_star;
             PlayerPrefs.SetInt(m_key_playerpref, m_level_star);
