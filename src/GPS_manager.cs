@@ -53,8 +53,6 @@ public class GPS_manager : Singleton<GPS_manager>
         });
     }
 
-    static System.Action<bool> rd;
-
     public void SetScore(int score, string id)
     {
         if (!IsSuccessAuthenticate)
@@ -68,8 +66,6 @@ public class GPS_manager : Singleton<GPS_manager>
         });
 
     }
-
-    static System.Action<bool> re;
 
     public void ShowAchievement()
     {
