@@ -206,7 +206,7 @@ public class ControlBall : MonoBehaviour
             SoundManager.Instance.PlaySound("Puzzle_fall", currImpact * 0.01f + 0.3f);
             if (m_anim_sparcles != null)
             {
-                var spawn = SimplePool.Spawn(m_anim_sparcles, coll.contacts[0].point, m_anim_sparcles.transform.rotation);
+                SimplePool.Spawn(m_anim_sparcles, coll.contacts[0].point, m_anim_sparcles.transform.rotation);
             }
         }
     }

@@ -37,7 +37,7 @@ public class FallingStarCreator : MonoBehaviour {
 		Vector3 rot = new Vector3(0, 0, Random.Range(m_angle_min, m_angle_max));
 		Quaternion qrot = Quaternion.Euler (rot);
 
-		GameObject star = SimplePool.Spawn(m_spawn_object[number], transform.position, qrot);
+		SimplePool.Spawn(m_spawn_object[number], transform.position, qrot);
 		StartCoroutine(Spawn());
 	}
 }

@@ -17,7 +17,7 @@ public class StarScript : MonoBehaviour {
 
 	void DestroyStar(){
 		if (m_particle_system){
-			GameObject effect = SimplePool.Spawn(m_particle_system.gameObject, transform.position, m_particle_system.gameObject.transform.rotation);
+			SimplePool.Spawn(m_particle_system.gameObject, transform.position, m_particle_system.gameObject.transform.rotation);
 
 		}
 		
