@@ -19,7 +19,7 @@ public class ArrowControl : MonoBehaviour
     {
         Direction = new Vector3(0, 0, 0);
 
-        Transform arrow = transform.transform.Find("Arrow");
+        Transform arrow = transform.Find("Arrow");
         for (int i = 0, n = arrow.childCount; i < n; i++)
         {
             m_arrows.Add(arrow.GetChild(i));
@@ -59,7 +59,7 @@ public class ArrowControl : MonoBehaviour
     {
         // Spaces the arrows evenly: with 5 arrows and a distance of 10 each is 2 apart, the first
         // 2 from start.
-        float length = (float)m_arrows.Count;
+        float length = m_arrows.Count;
         float offset = dist / length;
 
         for (int i = 0; i < length; i++)

@@ -12,7 +12,7 @@ public class ScrollBackground : MonoBehaviour {
 		initPos = transform.localPosition.x;
 		
 		// Removing this script from the clone stops the clone from duplicating itself again.
-		var copy = Instantiate(gameObject) as GameObject;
+		var copy = Instantiate(gameObject);
 		Destroy(copy.GetComponent<ScrollBackground>());
 
 		copy.transform.SetParent(transform);
