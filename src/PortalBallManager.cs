@@ -9,11 +9,11 @@ public class PortalBallManager : MonoBehaviour {
 		// Pairing happens only with exactly two children. With any other count this manager
 		// assigns no Portal.
 		if (transform.childCount == 2){
-			PortalBall m_fst = transform.GetChild(0).GetComponent<PortalBall>();
-			PortalBall m_scd = transform.GetChild(1).GetComponent<PortalBall>();
+			PortalBall first = transform.GetChild(0).GetComponent<PortalBall>();
+			PortalBall second = transform.GetChild(1).GetComponent<PortalBall>();
 			
-			m_fst.Portal = m_scd;
-			m_scd.Portal = m_fst;
+			first.Portal = second;
+			second.Portal = first;
 		}
 	}
 	
