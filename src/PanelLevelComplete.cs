@@ -95,19 +95,19 @@ public class PanelLevelComplete : MonoBehaviour
 			if(Singleton<CommonStateGame>.Instance.isBan()){
 				//thu thap star
 				int currLevel =  Singleton<CommonStateGame>.Instance.CurrLevel;
-				int SumOfstarCollecd = 0;
+				int sumOfStarCollected = 0;
 				string key = "StarLevel";
 				// Levels with no saved star key count as 0; e.g. at level 4 the target passed is 4
 				// * 3 = 12.
 				for(int i=1;i<= currLevel;i++){
 					if(PlayerPrefs.HasKey(key+i.ToString())){
 						int starI = PlayerPrefs.GetInt(key+i.ToString());
-						SumOfstarCollecd += starI;
+						sumOfStarCollected += starI;
 					}
 				}
-				int levelNeedToCollect;
-				if(!m_panel_collect_star.CheckCollectStar(SumOfstarCollecd,currLevel*3, out levelNeedToCollect)){
-					m_panel_collect_star.ShowPanel(levelNeedToCollect);
+				int starNeedToCollect;
+				if(!m_panel_collect_star.CheckCollectStar(sumOfStarCollected,currLevel*3, out starNeedToCollect)){
+					m_panel_collect_star.ShowPanel(starNeedToCollect);
 				    // Returns without hiding, so the complete panel stays under the star panel.
 				    return;				
 				}
