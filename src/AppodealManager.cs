@@ -95,7 +95,7 @@ public class AppodealManager : Singleton<AppodealManager>,IInterstitialAdListene
     /// Not a pure check: each call decrements the countdown, and a true result counts as a show and
     /// resets the countdown.
     /// </summary>
-    public bool isCanShowshowInterstitial()
+    public bool isCanShowInterstitial()
     {
         // Post-decrement: the countdown is compared first and then reduced, so it goes negative
         // while a ban is active and the next unbanned call passes at once.

@@ -166,7 +166,7 @@ public class LevelManager : MonoBehaviour
 		//show Interstial Video
 
 		if (Singleton<AppodealManager>.Instance.isLoadedInterstitial ()
-			&& Singleton<AppodealManager>.Instance.isCanShowshowInterstitial ()) {
+			&& Singleton<AppodealManager>.Instance.isCanShowInterstitial ()) {
 			Singleton<AppodealManager>.Instance.showInterstitial ();
 			// Short pause so the interstitial takes over before the panel is shown behind it.
 			yield return new WaitForSeconds (0.2f);

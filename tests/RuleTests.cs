@@ -14,7 +14,7 @@ public class RuleTests : Play
         int refused = 0;
         while (refused_between.Count < 4)
         {
-            if (ads.isCanShowshowInterstitial())
+            if (ads.isCanShowInterstitial())
             {
                 refused_between.Add(refused);
                 refused = 0;
@@ -33,13 +33,13 @@ public class RuleTests : Play
         AppodealManager ads = AppodealManager.Instance;
         for (int i = 0; i < 4; i++)
         {
-            Assert.False(ads.isCanShowshowInterstitial());
+            Assert.False(ads.isCanShowInterstitial());
         }
         Assert.True(ads.showInterstitial());
         Assert.True(Printed("ad shown: interstitial"));
-        Assert.False(ads.isCanShowshowInterstitial());
+        Assert.False(ads.isCanShowInterstitial());
         Wait(20.1f);
-        Assert.True(ads.isCanShowshowInterstitial());
+        Assert.True(ads.isCanShowInterstitial());
     }
 
     [Fact]
